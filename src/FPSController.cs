@@ -284,7 +284,7 @@ public class FPSController : MonoBehaviour
 				Physics.Raycast (ray, out bulletHit);
 				//When hit the enemy, then sfx will change 
 				if (bulletHit.collider.tag != "Enemy") {
-						GameObject.Find ("LineRenderer").GetComponent <LineShooting>().Shoot();
+						GameObject.Find ("LineRenderer").GetComponent <LineTest>().Shoot();
 						SFXIndex = Random.Range (0, gunFireSound.Length);
 						GetComponent <AudioSource> ().PlayOneShot (gunFireSound [SFXIndex]);
 						Instantiate (bulletExplode, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));

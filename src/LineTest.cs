@@ -38,4 +38,11 @@ public class LineTest : MonoBehaviour {
 			lineRenderer.SetPosition(1,pointAlongLine);
 		}
 	}
+
+	// Called by FPSController on a missed shot: the line is drawn again from its origin.
+	public void Shoot () {
+		counter = 0;
+		lineRenderer.SetPosition(0,origin.position);
+		lineRenderer.SetPosition(1,origin.position);
+	}
 }

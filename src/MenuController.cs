@@ -248,7 +248,7 @@ public class MenuController : MonoBehaviour {
 				Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
 			}
 			if (GUI.Button (aboutRect, "Exit", ButtonSkin.customStyles [47])) {
-				
+				Application.Quit();
 			}
 		}
 

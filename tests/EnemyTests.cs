@@ -1,0 +1,25 @@
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : GameTest
+{
+    [Fact]
+    public void DeathPlaysTheClipFreesThePointCountsTheKillAndRemovesTheBody()
+    {
+        Load(1);
+        var soldier = GameObject.Find("MarineRifle 1");
+        var point = soldier.GetComponent<MarineRifleAI>().currentTarget.GetComponent<IntelligentTargetPoint>();
+        Assert.True(point.isOccupied);
+
+        soldier.GetComponent<EnemyHealthController>().DeathAnimation();
+
+        Assert.True(soldier.GetComponent<Animation>().IsPlaying("Daying_on_belt"));
+        Assert.False(point.isOccupied);
+        Assert.False(soldier.GetComponent<Collider>().enabled);
+        Assert.Equal(1, EnemyHealthController.totalEnemiesKilled);
+        Engine.Run(4.9f);
+        Assert.True(soldier);
+        Engine.Run(0.2f);
+        Assert.False(soldier);
+    }
+}
