@@ -42,6 +42,8 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
         Input.Release();
         Engine.Frame();
+        // One frame more, as the start runs, so that the record shows what the click led to.
+        Engine.Frame();
     }
 
     // Clicks the button with that text, or of that style, that the last frame drew.

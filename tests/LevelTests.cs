@@ -1,0 +1,147 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : GameTest
+{
+    static GameObject Camera => GameObject.Find("Main Camera");
+    static FPSController Fps => Camera.GetComponent<FPSController>();
+    static GUIController Gui => Find<GUIController>("GUIController");
+
+    static void PressFire()
+    {
+        Input.Press(1203, 80);
+        Engine.Frame();
+        Input.Release();
+    }
+
+    [Fact]
+    public void AShotKillsWhenTheBulletArrivesAMissRestartsTheLineAndZoomSetsTheView()
+    {
+        Load(1);
+        var soldier = GameObject.Find("MarineRifle 1").GetComponent<EnemyHealthController>();
+        Scenes.Aim("MarineRifle 1");
+        PressFire();
+        Assert.Equal(0, soldier.currentHealth);
+        Assert.False(soldier.isDeath);
+        Assert.Equal(0, EnemyHealthController.totalEnemiesKilled);
+        Engine.Run(0.2f);
+        Assert.True(soldier.isDeath);
+        Assert.Equal(1, EnemyHealthController.totalEnemiesKilled);
+
+        var line = GameObject.Find("LineRenderer").GetComponent<LineRenderer>();
+        var origin = Fps.bulletOriginPoint.transform.position;
+        Engine.Run(1);
+        Assert.InRange(Vector3.Distance(line.GetPosition(1), origin), 45, 50);
+        Camera.transform.localEulerAngles = new Vector3(10, 0, 0);
+        Click("style0");
+        Assert.InRange(Vector3.Distance(line.GetPosition(1), origin), 0, 5);
+        Assert.True(GameObject.Find("Bullet Hole(Clone)"));
+
+        Click("style1");
+        Assert.Equal(10, Camera.GetComponent<Camera>().fieldOfView);
+        Assert.Contains(GUI.record, e => e.style == "style2");
+        Click("style1");
+        Assert.Equal(60, Camera.GetComponent<Camera>().fieldOfView);
+    }
+
+    [Fact]
+    public void TenShotsEmptyTheClipAndTheReloadHoldsTheEleventh()
+    {
+        Load(1);
+        for (int i = 0; i < 10; i++)
+        {
+            Click("style0");
+            Engine.Run(0.2f);
+        }
+        Assert.Equal(10, Fps.totalBulletsFired);
+        Assert.True(Fps.playerGun.GetComponent<Animation>().IsPlaying("Reload"));
+        Assert.Contains("sound: gunReload", lines);
+        Click("style0");
+        Assert.Equal(10, Fps.totalBulletsFired);
+        Engine.Run(2);
+        Click("style0");
+        Assert.Equal(11, Fps.totalBulletsFired);
+        Assert.Equal(9, Fps.reloadCounter);
+    }
+
+    [Fact]
+    public void OverlayCountsKillsPausesAndCompletesTheMissionIntoTheNextLevel()
+    {
+        Load(1);
+        Assert.True(Shows("Killed:0/3"));
+        Click("style4");
+        Assert.True(Gui.isPause);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Shows("Game Paused") && Shows("Menu") && Shows("Resume") && Shows("Replay"));
+        Click("Resume");
+        Assert.Equal(1, Time.timeScale);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.Equal(0, Time.timeScale);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.Equal(1, Time.timeScale);
+
+        for (int i = 1; i <= 3; i++)
+        {
+            Shoot("MarineRifle " + i);
+            Engine.Run(0.5f);
+        }
+        Assert.True(Shows("Killed:3/3"));
+        Assert.False(Gui.isLevelComplete);
+        Engine.Run(2);
+        Assert.True(Shows("Mission Complete"));
+        Assert.True(Shows("Bullets Fired: 3") && Shows("Enemies Killed: 3") && Shows("Accuray: 100.0%") && Shows("Score: 300") && Shows("Best: 300"));
+        Assert.Contains(GUI.record, e => e.text.StartsWith("Time: ") && e.text.EndsWith(" secs"));
+
+        Click("Next");
+        Assert.Equal(1, PlayerPrefs.GetInt("level2"));
+        Assert.InRange(PlayerPrefs.GetInt("earnings"), 5, 11);
+        Assert.Equal(2, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void TheSavedWeaponStartsAndTheButtonCyclesThroughTheList()
+    {
+        PlayerPrefs.SetInt("selectedWeapon", 1);
+        Load(1);
+        Assert.True(GameObject.Find("r-p-g"));
+        Assert.Null(GameObject.Find("Sniper"));
+        Assert.Equal("r-p-g", Fps.playerGun.name);
+
+        Click("style38");
+        Assert.True(GameObject.Find("Sniper"));
+        Assert.Null(GameObject.Find("r-p-g"));
+        Assert.Equal("Sniper", Fps.playerGun.name);
+        Assert.Equal(0, PlayerPrefs.GetInt("selectedWeapon"));
+        Click("style38");
+        Assert.Equal("r-p-g", Fps.playerGun.name);
+    }
+
+    [Fact]
+    public void ARocketFliesToTheHitPointAndKillsOnImpact()
+    {
+        PlayerPrefs.SetInt("selectedWeapon", 1);
+        Load(1);
+        var soldier = GameObject.Find("MarineRifle 1").GetComponent<EnemyHealthController>();
+        Shoot("MarineRifle 1");
+        var rocket = GameObject.Find("Rocket(Clone)");
+        Assert.True(rocket);
+        Assert.Equal(0, soldier.currentHealth);
+        Assert.False(soldier.isDeath);
+        Engine.Run(4);
+        Assert.True(soldier.isDeath);
+        Assert.Equal(Fps.bulletHit.point, rocket.transform.position);
+        Assert.True(GameObject.Find("Explosion(Clone)"));
+    }
+
+    [Fact]
+    public void APauseShowsTheInterstitialOnce()
+    {
+        Load(1);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Run(1);
+        Assert.Single(lines, l => l.StartsWith("ad: interstitial"));
+    }
+}
