@@ -36,6 +36,21 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    // The level without its own soldiers, for other marines and effects.
+    protected static PlayerHealth QuietLevel()
+    {
+        Engine.LoadScene(1);
+        foreach (var soldier in GameObject.FindGameObjectsWithTag("Enemy")) soldier.SetActive(false);
+        Engine.Frame();
+        return Find<PlayerHealth>("First Person Controls");
+    }
+
+    protected static void RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += Engine.frameStep) Engine.Frame();
+        Assert.True(done());
+    }
+
     protected static void Click(Rect r)
     {
         Input.Press(r.x + r.width / 2, Screen.height - (r.y + r.height / 2));
