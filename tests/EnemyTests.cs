@@ -22,4 +22,24 @@ public class EnemyTests : GameTest
         Engine.Run(0.2f);
         Assert.False(soldier);
     }
+
+    [Fact]
+    public void PlayerHitsShowTheHealthBarAndKillOnce()
+    {
+        Load(1);
+        var soldier = GameObject.Find("MarineRifle 2").GetComponent<EnemyHealthController>();
+        soldier.isShootbyPlayer = true;
+        Engine.Frame();
+        Assert.InRange(soldier.currentHealth, 0, 1280 * 0.23f - 250);
+        Assert.Contains(GUI.record, e => e.rect.Equals(soldier.healthBarBGRect));
+        soldier.isShootbyPlayer = true;
+        Engine.Frame();
+        soldier.isShootbyPlayer = true;
+        Engine.Frame();
+        Assert.True(soldier.isDeath);
+        Assert.Equal(0, soldier.currentHealth);
+        Assert.Equal(1, EnemyHealthController.totalEnemiesKilled);
+        Engine.Run(2.1f);
+        Assert.DoesNotContain(GUI.record, e => e.rect.Equals(soldier.healthBarBGRect));
+    }
 }

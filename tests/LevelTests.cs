@@ -49,10 +49,14 @@ public class LevelTests : GameTest
     public void TenShotsEmptyTheClipAndTheReloadHoldsTheEleventh()
     {
         Load(1);
-        for (int i = 0; i < 10; i++)
+        // Shots are at least 0.15 s apart.
+        Click("style0");
+        Click("style0");
+        Assert.Equal(1, Fps.totalBulletsFired);
+        for (int i = 1; i < 10; i++)
         {
-            Click("style0");
             Engine.Run(0.2f);
+            Click("style0");
         }
         Assert.Equal(10, Fps.totalBulletsFired);
         Assert.True(Fps.playerGun.GetComponent<Animation>().IsPlaying("Reload"));
@@ -99,6 +103,67 @@ public class LevelTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("level2"));
         Assert.InRange(PlayerPrefs.GetInt("earnings"), 5, 11);
         Assert.Equal(2, Application.loadedLevel);
+    }
+
+    // Shoots once the marine stands to fire, as it can be hit only then.
+    static void ShootWhenHittable(string soldier)
+    {
+        RunUntil(() => GameObject.Find(soldier).GetComponent<Collider>().enabled, 10);
+        Shoot(soldier);
+        Engine.Run(0.5f);
+    }
+
+    [Fact]
+    public void TheMissionEndsOnlyWithAllKillsAndItsFiguresCountMissesMinutesAndTheBest()
+    {
+        PlayerPrefs.SetInt("bestScore", 500);
+        Load(1);
+        Find<PlayerHealth>("First Person Controls").currentHealth = 10000;
+        Click("style0");
+        Engine.Run(60);
+        ShootWhenHittable("MarineRifle 1");
+        ShootWhenHittable("MarineRifle 2");
+        Engine.Run(5);
+        Assert.False(Gui.isLevelComplete);
+        ShootWhenHittable("MarineRifle 3");
+        Engine.Run(2);
+        Assert.True(Shows("Bullets Fired: 4") && Shows("Accuray: 75.0%") && Shows("Score: 300") && Shows("Best: 500"));
+        Assert.Contains(GUI.record, e => e.text.StartsWith("Time: 1.") && e.text.EndsWith(" mins"));
+    }
+
+    [Fact]
+    public void PauseWinsOverTheOtherDialogsAndEachLeavesWithTimeRunning()
+    {
+        Load(1);
+        Gui.isLevelFail = Gui.isLevelComplete = true;
+        Engine.Frame();
+        Assert.True(Shows("Mission Complete"));
+        Assert.False(Shows("Mission Failed"));
+        Gui.isPause = true;
+        Engine.Frame();
+        Assert.True(Shows("Game Paused"));
+        Assert.False(Shows("Mission Complete"));
+        Click("Replay");
+        Assert.Equal("1", Application.loadedLevelName);
+        Assert.False(Gui.isPause || Gui.isLevelComplete);
+
+        Engine.Frame();
+        Find<PlayerHealth>("First Person Controls").TakeDamage(150);
+        Engine.Frame();
+        Assert.True(Shows("Mission Failed") && Shows("Menu") && Shows("Replay"));
+        Assert.Equal(0, Time.timeScale);
+        Click("Replay");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.False(Gui.isLevelFail);
+
+        Engine.Frame();
+        // While the menu loads the marines still fire, but the level fails only once.
+        Click("style0");
+        Find<PlayerHealth>("First Person Controls").TakeDamage(150);
+        Engine.Frame();
+        Click("Menu");
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -208,6 +208,22 @@ public class MarineTests : GameTest
     }
 
     [Fact]
+    public void AMarineWaitsWhileItsPickIsOccupiedAndRetries()
+    {
+        QuietLevel();
+        var points = GameObject.FindGameObjectsWithTag("MarineRifleTargets").Select(p => p.GetComponent<IntelligentTargetPoint>()).ToArray();
+        foreach (var p in points) p.isOccupied = true;
+        var marine = Marine<MarineRifleAI_NavySniper>("MarineRifle W", "Fire_standing", "Run");
+        Engine.Run(3);
+        Assert.Null(marine.currentTarget);
+        Assert.Equal(new Vector3(0, 0, 0), marine.transform.position);
+
+        foreach (var p in points) p.isOccupied = false;
+        RunUntil(() => marine.currentTarget, 0.2f);
+        Assert.True(marine.currentTarget.GetComponent<IntelligentTargetPoint>().isOccupied);
+    }
+
+    [Fact]
     public void ATargetPointOffersAFreeNeighbourOnlyAndRerollsItsStay()
     {
         var point = new GameObject("Ground").AddComponent<IntelligentTargetPoint>();
