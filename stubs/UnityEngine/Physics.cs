@@ -69,7 +69,7 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public Vector3 velocity;
+        internal Vector3 velocity;
     }
 
     public class Collision
