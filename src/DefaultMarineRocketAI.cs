@@ -102,11 +102,11 @@ public class DefaultMarineRocketAI : MonoBehaviour
 
 		private void AttackPlayer ()
 		{
-				// hideWaitTime falls while Time.time rises, so the gap closes twice as fast: a
-				// phase set to 6 seconds ends after about 3.
+				// hideWaitTime counts down the time left in the current phase: a phase set to 6
+				// seconds ends after 6.
 				hideWaitTime -= Time.deltaTime;
 				//when hide wait time over then require stand up or hide down again.
-				if (hideWaitTime < Time.time) {
+				if (hideWaitTime < 0) {
 						
 						int randTime;
 						// hideWaitTime starts at 0, so the first attacking frame flips to
@@ -117,7 +117,7 @@ public class DefaultMarineRocketAI : MonoBehaviour
 						} else {
 								randTime = Random.Range (3, 8);
 						}
-						hideWaitTime = Time.time + randTime;
+						hideWaitTime = randTime;
 						isStand = !isStand;
 				}
 				if (isStand) {				

@@ -211,7 +211,7 @@ public class FPSController : MonoBehaviour
 		private void BulletFire ()
 		{
 				//If hit the game object with the Enemy tag, then Enemy's colliding health will be changed to ZERO and then enemy will start the death animation
-				if (bulletHit.collider.tag == "Enemy") {
+				if (bulletHit.collider && bulletHit.collider.tag == "Enemy") {
 						// The enemy is marked dead now; its death animation waits until the bullet
 						// arrives.
 						bulletHit.collider.gameObject.GetComponent <EnemyHealthController> ().currentHealth = 0;
@@ -283,12 +283,14 @@ public class FPSController : MonoBehaviour
 				}
 				Physics.Raycast (ray, out bulletHit);
 				//When hit the enemy, then sfx will change 
-				if (bulletHit.collider.tag != "Enemy") {
+				if (!bulletHit.collider || bulletHit.collider.tag != "Enemy") {
 						GameObject.Find ("LineRenderer").GetComponent <LineTest>().Shoot();
 						SFXIndex = Random.Range (0, gunFireSound.Length);
 						GetComponent <AudioSource> ().PlayOneShot (gunFireSound [SFXIndex]);
-						Instantiate (bulletExplode, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
-						if (bulletSign) {
+						if (bulletHit.collider) {
+								Instantiate (bulletExplode, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
+						}
+						if (bulletSign && bulletHit.collider) {
 								Instantiate (bulletSign, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
 						}
 				} else {

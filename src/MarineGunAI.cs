@@ -246,14 +246,14 @@ public class MarineGunAI : MonoBehaviour {
 	bool isStand = true;
 	
 	/// <summary>
-	/// Alternates standing fire and lying down. hideWaitTime counts down while Time.time counts up,
-	/// so a phase lasts about half the rolled value (a roll of 6 gives about 3 s). The roll made
+	/// Alternates standing fire and lying down. hideWaitTime counts down the time left in the
+	/// phase, so a phase lasts the rolled value (a roll of 6 gives 6 s). The roll made
 	/// while standing sets the length of the following lying phase (4 to 8), and the other sets the
 	/// standing phase (3 to 7).
 	/// </summary>
 	void AttackPlayer(){
 		hideWaitTime -=Time.deltaTime;
-		if (hideWaitTime < Time.time){
+		if (hideWaitTime < 0){
 			int randomTime = 0;
 			if (isStand){
 				randomTime = Random.Range(4, 9);
@@ -261,7 +261,7 @@ public class MarineGunAI : MonoBehaviour {
 			else{
 				randomTime = Random.Range(3, 8);
 			}
-			hideWaitTime = Time.time + randomTime;
+			hideWaitTime = randomTime;
 			isStand = !isStand;
 		}
 		if (isStand){

@@ -113,19 +113,19 @@ public class MarineRifleAI_VM : MonoBehaviour
 
 	void AttackPlayer()
 	{
-        // hideWaitTime is compared with Time.time, so it holds the deadline set below. It starts
+        // hideWaitTime counts down the time left in the current phase. It starts
         // at 0, so the first call toggles at once and the soldier ducks first. Integer
         // Random.Range excludes the maximum, giving 2–6 when switching to ducking and 3–7 when
         // switching to standing.
         hideWaitTime -= Time.deltaTime;
-        if (hideWaitTime < Time.time)
+        if (hideWaitTime < 0)
         {
             int nextWait;
             if (isStand)
                 nextWait = Random.Range(2, 7);
             else
                 nextWait = Random.Range(3, 8);
-            hideWaitTime = Time.time + nextWait;
+            hideWaitTime = nextWait;
             isStand = !isStand;
         }
         if (isStand)

@@ -45,7 +45,7 @@ public class RPG_Controller : MonoBehaviour
                         timeBetweenShots = Time.time + .15f;
 
 
-                        if (fpsController.bulletHit.collider.tag.Contains("Enemy"))
+                        if (fpsController.bulletHit.collider && fpsController.bulletHit.collider.tag.Contains("Enemy"))
                         {
                             // Health is zeroed at once, but the death animation waits until the
                             // rocket arrives.

@@ -37,6 +37,12 @@ public class LevelTests : GameTest
         Click("style0");
         Assert.InRange(Vector3.Distance(line.GetPosition(1), origin), 0, 5);
         Assert.True(GameObject.Find("Bullet Hole(Clone)"));
+        // A shot at the empty sky hits nothing and still counts.
+        Camera.transform.localEulerAngles = new Vector3(-30, 0, 0);
+        Engine.Run(0.2f);
+        Click("style0");
+        Assert.Equal(3, Fps.totalBulletsFired);
+        Assert.Equal(7, Fps.reloadCounter);
 
         Click("style1");
         Assert.Equal(10, Camera.GetComponent<Camera>().fieldOfView);
@@ -199,6 +205,12 @@ public class LevelTests : GameTest
         Assert.True(soldier.isDeath);
         Assert.Equal(Fps.bulletHit.point, rocket.transform.position);
         Assert.True(GameObject.Find("Explosion(Clone)"));
+
+        Engine.Run(1);
+        Camera.transform.localEulerAngles = new Vector3(-30, 0, 0);
+        Click("style0");
+        Assert.Equal(2, Fps.totalBulletsFired);
+        Assert.False(GameObject.Find("Rocket(Clone)"));
     }
 
     [Fact]

@@ -46,7 +46,7 @@ public class MarineTests : GameTest
         Assert.Equal(first.position, ai.transform.position);
 
         if (damages)
-            RunUntil(() => health.currentHealth < 100, 5);
+            RunUntil(() => health.currentHealth < 100, 9);
         else
         {
             Engine.Run(2);
@@ -84,15 +84,18 @@ public class MarineTests : GameTest
         var collider = marine.GetComponent<Collider>();
         Engine.Run(1);
         FirstShot();
+        float start = Time.time;
         Engine.Run(0.1f);
         Assert.False(collider.enabled);
         Assert.Equal(100, health.currentHealth);
-        RunUntil(() => collider.enabled, 5);
+        // It ducks first for 4 to 8 s.
+        RunUntil(() => collider.enabled, 9);
+        Assert.InRange(Time.time - start, 4, 8.1f);
         float standing = health.currentHealth;
         Engine.Run(0.5f);
         Assert.True(health.currentHealth < standing);
         Assert.True(marine.GetComponent<Animation>().IsPlaying("MRG_Fire_squat"));
-        RunUntil(() => !collider.enabled, 5);
+        RunUntil(() => !collider.enabled, 8);
         float ducking = health.currentHealth;
         Engine.Run(0.5f);
         Assert.Equal(ducking, health.currentHealth);
@@ -114,8 +117,14 @@ public class MarineTests : GameTest
         Assert.True(animation.IsPlaying("IDLE") || animation.IsPlaying("Pointing_standing"));
 
         FirstShot();
+        float start = Time.time;
         RunUntil(() => health.currentHealth < 100, 8);
         Assert.True(animation.IsPlaying("Fire_standing"));
+        // It ducks first for 2 to 6 s, then stands for 3 to 7 s.
+        Assert.InRange(Time.time - start, 2, 6.1f);
+        start = Time.time;
+        RunUntil(() => animation.IsPlaying("Down_forward"), 8);
+        Assert.InRange(Time.time - start, 3, 7.1f);
 
         marine.transform.position = new Vector3(0, 1, 50);
         float outside = health.currentHealth;
