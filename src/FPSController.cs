@@ -104,6 +104,10 @@ public class FPSController : MonoBehaviour
 						// set 2 seconds later.
 						StartCoroutine (LevelCompleteWait ());
 				}
+				// Once a frame here, as OnGUI runs several times per frame.
+				if (isBulletAnimate) {
+						BulletAnimation ();
+				}
 		}
 	
 		private void OnGUI ()
@@ -114,10 +118,6 @@ public class FPSController : MonoBehaviour
 				// Hover sizing runs before this so the buttons still resize while paused.
 				if (guiControl.isPause || guiControl.isLevelComplete || guiControl.isLevelFail || Application.isLoadingLevel) {
 						return;
-				}
-
-				if (isBulletAnimate) {
-						BulletAnimation ();
 				}
 		
 				//ZoomIn control display for the effect

@@ -103,6 +103,11 @@ public class GUIController : MonoBehaviour {
 		interstitial.LoadAd(request);
 	}
 
+	// The scene's interstitial is released when the scene goes, as each load requests a new one.
+	private void OnDestroy(){
+		interstitial.Destroy();
+	}
+
 	private void Update(){
 		// The mission timer starts only once the "FirstFire" pref is 1. It runs only during active
 		// play and feeds the Time stat on the completion screen.
@@ -355,9 +360,11 @@ public class GUIController : MonoBehaviour {
 	
 	private void LevelComplete(){
 		// Only outside the Editor, and only when Random.Range(0,3) returns 0 out of 0 to 2. The
-		// roll repeats on each OnGUI call until it hits, and only then is the flag cleared.
-		if(isLevelCompleteAds && !Application.isEditor && Random.Range(0,3) == 0){
-			loadDisplayAd();
+		// roll is made once, on the first OnGUI call, and the flag is cleared either way.
+		if(isLevelCompleteAds && !Application.isEditor){
+			if(Random.Range(0,3) == 0){
+				loadDisplayAd();
+			}
 			isLevelCompleteAds = false;
 		}
 

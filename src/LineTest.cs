@@ -22,7 +22,7 @@ public class LineTest : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(counter < dist){
+		if(counter < 1){
 			// Advances a fixed 0.1/6 ≈ 0.0167 per frame, so the drawing speed depends on frame
 			// rate.
 			counter += 0.1f/lineDrawSpeed;
