@@ -91,21 +91,27 @@ public class EnemyHealthController : MonoBehaviour
 						GetComponent <Animation> ().Play ("MRG_Daying_on_belt");
 				}
 
-				// Clears isOccupied on the target point this enemy held.
+				// Clears isOccupied on the target point this enemy held; one still waiting for a
+				// free point holds none.
 				if (gameObject.GetComponent<MarineRocketAI_NavySniper> ()) {
-						gameObject.GetComponent<MarineRocketAI_NavySniper> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
+						if (gameObject.GetComponent<MarineRocketAI_NavySniper> ().currentTarget)
+								gameObject.GetComponent<MarineRocketAI_NavySniper> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
 						print ("MarineRocketDeath");
 				} else if (gameObject.GetComponent<MarineRifleAI_NavySniper> ()) {
-						gameObject.GetComponent<MarineRifleAI_NavySniper> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
+						if (gameObject.GetComponent<MarineRifleAI_NavySniper> ().currentTarget)
+								gameObject.GetComponent<MarineRifleAI_NavySniper> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
 						print ("MarineRifleDeath");
 				} else if (gameObject.GetComponent<MarineRocketAI> ()) {
-						gameObject.GetComponent<MarineRocketAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
+						if (gameObject.GetComponent<MarineRocketAI> ().currentTarget)
+								gameObject.GetComponent<MarineRocketAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
 						print ("MarineRocketDeath");
 				} else if (gameObject.GetComponent<MarineRifleAI> ()) {
-						gameObject.GetComponent<MarineRifleAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
+						if (gameObject.GetComponent<MarineRifleAI> ().currentTarget)
+								gameObject.GetComponent<MarineRifleAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
 						print ("MarineRifleDeath");
 				} else if (gameObject.GetComponent<MarineGunAI> ()) {
-						gameObject.GetComponent<MarineGunAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
+						if (gameObject.GetComponent<MarineGunAI> ().currentTarget)
+								gameObject.GetComponent<MarineGunAI> ().currentTarget.gameObject.GetComponent<IntelligentTargetPoint> ().isOccupied = false;
 						print ("MarineGunDeath");
 				}
 

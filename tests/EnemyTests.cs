@@ -21,6 +21,13 @@ public class EnemyTests : GameTest
         Assert.True(soldier);
         Engine.Run(0.2f);
         Assert.False(soldier);
+
+        // A marine still waiting for a free point dies as well.
+        Engine.LoadScene(1);
+        foreach (var p in GameObject.FindGameObjectsWithTag("MarineRifleTargets")) p.GetComponent<IntelligentTargetPoint>().isOccupied = true;
+        Engine.Frame();
+        GameObject.Find("MarineRifle 1").GetComponent<EnemyHealthController>().DeathAnimation();
+        Assert.Equal(1, EnemyHealthController.totalEnemiesKilled);
     }
 
     [Fact]
