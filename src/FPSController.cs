@@ -289,9 +289,9 @@ public class FPSController : MonoBehaviour
 						GetComponent <AudioSource> ().PlayOneShot (gunFireSound [SFXIndex]);
 						if (bulletHit.collider) {
 								Instantiate (bulletExplode, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
-						}
-						if (bulletSign && bulletHit.collider) {
-								Instantiate (bulletSign, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
+								if (bulletSign) {
+										Instantiate (bulletSign, bulletHit.point, Quaternion.Euler (transform.root.localEulerAngles + transform.root.forward * 180));
+								}
 						}
 				} else {
 						GetComponent <AudioSource> ().PlayOneShot (sniperFire);
