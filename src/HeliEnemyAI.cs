@@ -30,18 +30,15 @@ public class HeliEnemyAI : MonoBehaviour {
 	private bool isBulletIns = true;
 	public float healthDFactor = 1.0f;
 
-	////////////////////////////Methods/////////////////////////////////////////
-	//-----------------------------------------Method (1)-----------------------------------------
 	private void Start () {
 	
 		LoadAnimationClips ();
 
 		player = GameObject.Find ("First Person Controls");
-		marineHealth = base.gameObject.GetComponent<EnemyHealthController>();
+		marineHealth = gameObject.GetComponent<EnemyHealthController>();
 		playerHealth = player.GetComponent<PlayerHealth>();
 	}
 
-	//-----------------------------------------Method (2)-----------------------------------------
 	private void Update () {
 		// Once health reaches zero, this script stops moving and attacking.
 		if(marineHealth.currentHealth <= 0){
@@ -84,7 +81,6 @@ public class HeliEnemyAI : MonoBehaviour {
 		
 	}
 
-	//-----------------------------------------Method (3)-----------------------------------------
 	private void AttackPlayer(){
 		transform.LookAt(player.transform.position);
 		GetComponent<Animation>().CrossFade(fireStandingClip.name);

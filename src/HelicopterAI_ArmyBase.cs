@@ -23,13 +23,11 @@ public class HelicopterAI_ArmyBase : MonoBehaviour {
 	private bool isFirst = true;
 	private bool ischeck;
 	private float timeCheck;
-	//-----------------------------------------Methods-----------------------------------------
-	//-----------------------------------------Method (1)-----------------------------------------
+
 	private void Start(){
 		playerHealth = GameObject.Find("First Person Controls").GetComponent<PlayerHealth>();
 	}
 	
-	//-----------------------------------------Method (2)-----------------------------------------
 	private void Update () {
 
 		// timeCheck is set only once, on the first frame FirstFire is seen.
