@@ -276,7 +276,7 @@ public class FPSController : MonoBehaviour
 				PlayerPrefs.SetInt ("FirstFire", 1);
 		
 				// Viewport centre, so the ray follows the crosshair.
-				Ray ray = mainCamera.GetComponent<Camera>().ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
+				Ray ray = mainCamera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
 				//when player don't use the sniper weapon as the weapon.
 				if (!playerGun.GetComponent <Animator> ()) {
 						playerGun.GetComponent <Animation> ().Play ("Fire");

@@ -353,7 +353,7 @@ public class GUIController : MonoBehaviour {
 		if (GUI.Button(ReplayRect, "Replay",ButtonSkin.customStyles[45])) {
 			isPause = false;
 			Time.timeScale = 1.0f;
-			Application.LoadLevel(Application.loadedLevelName.ToString());
+			Application.LoadLevel(Application.loadedLevelName);
 		}
 		
 	}

@@ -106,7 +106,7 @@ public class MarineRocketAIHeli_NavySniper : MonoBehaviour {
 	void LoadAnimationClips()
 	{
 		fireStandingClip = GetComponent<Animation>().GetClip("MRG_Fire_standing");
-		runClip = GetComponent<Animation>().GetClip("MRG_Run") as AnimationClip;
+		runClip = GetComponent<Animation>().GetClip("MRG_Run");
 		dieOnBelt =  GetComponent<Animation>().GetClip("MRG_Daying_on_belt");
 		dieKnockedForward = GetComponent<Animation>().GetClip("MRG_Die_knocked_forward");
 		dieKnockedBackward =  GetComponent<Animation>().GetClip("MRG_Die_knocked_backward");
