@@ -398,7 +398,6 @@ public class GUIController : MonoBehaviour {
 		}else{
 			timeFormat = (timeTaken/60).ToString("F1") + " mins";
 		}
-		float total = 1;
 
 		fontStyle.normal.textColor = Color.yellow;
 		fontStyle.fontSize = (int)(Screen.width * 0.03f);
@@ -406,7 +405,7 @@ public class GUIController : MonoBehaviour {
 		GUI.Label(new Rect(Screen.width * 0.49f, Screen.height * 0.42f, Screen.width*0.3f, Screen.width*0.2f), "Enemies Killed: " + killed ,fontStyle);
 		GUI.Label(new Rect(Screen.width * 0.24f, Screen.height * 0.51f, Screen.width*0.3f, Screen.width*0.2f), "Accuray: " + accuracy.ToString("F1") + "%" ,fontStyle);
 		GUI.Label(new Rect(Screen.width * 0.49f, Screen.height * 0.51f, Screen.width*0.3f, Screen.width*0.2f), "Time: " + timeFormat ,fontStyle);
-		GUI.Label(new Rect(Screen.width * 0.24f, Screen.height * 0.60f, Screen.width*0.3f, Screen.width*0.2f), "Score: " + currentScore*total ,fontStyle);
+		GUI.Label(new Rect(Screen.width * 0.24f, Screen.height * 0.60f, Screen.width*0.3f, Screen.width*0.2f), "Score: " + currentScore ,fontStyle);
 		GUI.Label(new Rect(Screen.width * 0.49f, Screen.height * 0.60f, Screen.width*0.3f, Screen.width*0.2f), "Best: " + bestScore ,fontStyle);
 
 		ButtonSkin.customStyles[45].fontSize = (int)(Screen.width * 0.05f);
