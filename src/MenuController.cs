@@ -46,9 +46,9 @@ public class MenuController : MonoBehaviour {
 	Rect moreRectNormal;
 	Rect moreRectHover;
 	
-	Rect aboutRect;
-	Rect aboutRectNormal;
-	Rect aboutRectHover;
+	Rect exitRect;
+	Rect exitRectNormal;
+	Rect exitRectHover;
 
 	Rect backRect;
 	Rect backRectNormal;
@@ -63,8 +63,8 @@ public class MenuController : MonoBehaviour {
 	Rect backStyleRectHover;
 	
 	Rect nextStyleRect;
-	Rect nextRectStyleNormal;
-	Rect nextRectStyleHover;
+	Rect nextStyleRectNormal;
+	Rect nextStyleRectHover;
 
 
 	Rect GroundModeRect;
@@ -247,7 +247,7 @@ public class MenuController : MonoBehaviour {
 			if (GUI.Button (moreRect, "More", ButtonSkin.customStyles [47])) {
 				Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
 			}
-			if (GUI.Button (aboutRect, "Exit", ButtonSkin.customStyles [47])) {
+			if (GUI.Button (exitRect, "Exit", ButtonSkin.customStyles [47])) {
 				Application.Quit();
 			}
 		}
@@ -361,8 +361,8 @@ public class MenuController : MonoBehaviour {
                 GUI.Label(level12Rect, string.Empty, ButtonSkin.customStyles[49]);
             }
 			
-			// Set after the grid is drawn so that only the Back button uses the smaller size. Line
-			// 192 restores it on the next pass.
+			// Set after the grid is drawn so that only the Back button uses the smaller size. The
+			// first line of OnGUI restores it on the next pass.
 			ButtonSkin.customStyles [47].fontSize = (int)(Screen.width * 0.03f);
 			
 			if (GUI.Button (backRect, "Back", ButtonSkin.customStyles [47])) {
@@ -570,8 +570,8 @@ public class MenuController : MonoBehaviour {
 		moreRectNormal = new Rect (Screen.width * 0.82f, Screen.height * 0.37f, Screen.width * 0.14f, Screen.width * 0.14f);
 		moreRectHover = new Rect (Screen.width * 0.81f, Screen.height * 0.36f, Screen.width * 0.15f, Screen.width * 0.15f);
 		
-		aboutRectNormal = new Rect (Screen.width * 0.82f, Screen.height * 0.63f, Screen.width * 0.14f, Screen.width * 0.14f);
-		aboutRectHover = new Rect (Screen.width * 0.81f, Screen.height * 0.62f, Screen.width * 0.15f, Screen.width * 0.15f);
+		exitRectNormal = new Rect (Screen.width * 0.82f, Screen.height * 0.63f, Screen.width * 0.14f, Screen.width * 0.14f);
+		exitRectHover = new Rect (Screen.width * 0.81f, Screen.height * 0.62f, Screen.width * 0.15f, Screen.width * 0.15f);
 		
 		// Here the hover width is smaller than the normal width (0.11 against 0.12), while the
 		// height grows.
@@ -584,8 +584,8 @@ public class MenuController : MonoBehaviour {
 		backStyleRectNormal = new Rect (Screen.width * 0.04f, Screen.height * 0.78f, Screen.width * 0.17f, Screen.width * 0.13f);
 		backStyleRectHover = new Rect (Screen.width * 0.03f, Screen.height * 0.77f, Screen.width * 0.18f, Screen.width * 0.14f);
 		
-		nextRectStyleNormal = new Rect (Screen.width * 0.8f, Screen.height * 0.78f, Screen.width * 0.17f, Screen.width * 0.13f);
-		nextRectStyleHover = new Rect (Screen.width * 0.79f, Screen.height * 0.77f, Screen.width * 0.18f, Screen.width * 0.14f);
+		nextStyleRectNormal = new Rect (Screen.width * 0.8f, Screen.height * 0.78f, Screen.width * 0.17f, Screen.width * 0.13f);
+		nextStyleRectHover = new Rect (Screen.width * 0.79f, Screen.height * 0.77f, Screen.width * 0.18f, Screen.width * 0.14f);
 		
 		GroundModeNormal = new Rect (Screen.width * 0.05f, Screen.height * 0.2f, Screen.width * 0.3f, Screen.width * 0.3f);
 		GroundModeHover = new Rect (Screen.width * 0.04f, Screen.height * 0.19f, Screen.width * 0.31f, Screen.width * 0.31f);
@@ -676,10 +676,10 @@ public class MenuController : MonoBehaviour {
 			moreRect = moreRectNormal;
 		}
 		
-		if (aboutRect.Contains (mouseDynamic) && Input.GetMouseButton (0)) {
-			aboutRect = aboutRectHover;
+		if (exitRect.Contains (mouseDynamic) && Input.GetMouseButton (0)) {
+			exitRect = exitRectHover;
 		} else {
-			aboutRect = aboutRectNormal;
+			exitRect = exitRectNormal;
 		}
 		if (backRect.Contains (mouseDynamic) && Input.GetMouseButton (0)) {
 			backRect = backRectHover;
@@ -694,10 +694,10 @@ public class MenuController : MonoBehaviour {
 		}
 
 		if(nextStyleRect.Contains (mouseDynamic) && Input.GetMouseButton (0)){
-			nextStyleRect = nextRectStyleHover;
+			nextStyleRect = nextStyleRectHover;
 		}
 		else{
-			nextStyleRect = nextRectStyleNormal;
+			nextStyleRect = nextStyleRectNormal;
 		}
 		if(backStyleRect.Contains (mouseDynamic) && Input.GetMouseButton (0)){
 			backStyleRect = backStyleRectHover;
